@@ -14,22 +14,20 @@ public class ScoreManager : MonoBehaviour
     public Vector2 twoMemberPosition;
     public TeamPreference[] teams;
     GameObject[] teamsUI;
-    InputControlls inputCon;
     // Start is called before the first frame update
     void Start()
     {
-        inputCon = FindObjectOfType<InputControlls>();
         updateTeams();
     }
 
     /// <summary>
-    /// Rebuilds every team panel from InputControlls. Earlier panels are destroyed first, so
+    /// Rebuilds every team panel from GamePreference.teams. Earlier panels are destroyed first, so
     /// calling this again does not stack duplicates.
     /// </summary>
     public void updateTeams(){
         // With no teams, nothing is rebuilt and the old panels stay.
-        if(inputCon.teams.Count!=0){
-            teams=FindObjectOfType<InputControlls>().teams.ToArray();
+        if(GamePreference.teams.Count!=0){
+            teams=GamePreference.teams.ToArray();
 
             if(teamsUI!=null){
                 foreach(GameObject myGo in teamsUI){
