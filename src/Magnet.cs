@@ -10,7 +10,7 @@ public class Magnet : MonoBehaviour
     [SerializeField] private float _range = 5f;
     [SerializeField] private float _strength = 100f;
     [SerializeField] private float _maxCharge = 3f;
-    [SerializeField] private float _dischargeStrength = 5f;
+    [SerializeField] private float _dischargeStrength = 10f;
     [SerializeField] private Color _pullColor = Color.blue;
     [SerializeField] private Color _pushColor = Color.red;
 

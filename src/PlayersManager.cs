@@ -9,6 +9,7 @@ public class PlayerPreference{
     public Color capColor;
     public Color clothColor;
     public int playerId;
+    public Player.ControllerType controller;
     public int kills;
     public int deaths;
 
@@ -53,6 +54,9 @@ public class PlayersManager : MonoBehaviour
                 newGuy.transform.position=spawnPosition[spawnCounter].transform.position;
                 Player pScript=newGuy.GetComponent<Player>();
                 pScript.playerID=p.playerId;
+                pScript.pref=p;
+                pScript.originalSpawnID=spawnCounter;
+                pScript.controller=p.controller;
                 pScript.setCapColor(p.capColor);
                 pScript.setClothColor(p.clothColor);
                 spawnCounter++;

@@ -58,6 +58,7 @@ public class UIPlayerSelect : MonoBehaviour
             }
             _playerId = value;
             savePref.playerId = value;
+            savePref.controller = (Player.ControllerType)controller;
         }
 
     }

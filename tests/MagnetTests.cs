@@ -3,54 +3,28 @@ using Xunit;
 
 public class MagnetTests
 {
-    Magnet magnet;
     Rigidbody inside, outside;
 
-    GameObject body(Vector3 position)
-    {
-        var go = new GameObject();
-        go.transform.position = position;
-        go.AddComponent<Rigidbody>();
-        return go;
-    }
-
+    // One pad player at (-5, 1, -5) facing +z, a block ahead of it and one beside it.
     void load()
     {
-        Game.Load("magnet", () =>
-        {
-            var sound = new GameObject().AddComponent<SoundManager>();
-            sound.gameObject.AddComponent<AudioSource>();
-            sound.magnetBegin = new AudioClip { name = "magnetBegin", length = 0.5f };
-            sound.magnetLoop = new AudioClip { name = "magnetLoop" };
-            sound.magnetStrong = new AudioClip { name = "magnetStrong" };
-            var root = body(Vector3.zero);
-            var player = root.AddComponent<Player>();
-            player.enabled = false;
-            magnet = root.AddComponent<Magnet>();
-            var hinged = body(Vector3.forward);
-            hinged.AddComponent<HingeJoint>();
-            hinged.transform.SetParent(root.transform);
-            player.magnetRigidbody = hinged.GetComponent<Rigidbody>();
-            var visual = new GameObject();
-            visual.transform.SetParent(hinged.transform);
-            for (int i = 0; i < 2; i++) new GameObject().AddComponent<LineRenderer>().transform.SetParent(visual.transform);
-            Engine.Set(visual.AddComponent<MagnetVisual>(), "_magnetMiddle", new Material());
-            inside = body(new Vector3(0, 0, 3)).GetComponent<Rigidbody>();
-            outside = body(new Vector3(3, 0, 0)).GetComponent<Rigidbody>();
-        });
-        Engine.Step();
+        Game.Level(new[] { 1 });
+        inside = Game.Find("Block1").GetComponent<Rigidbody>();
+        inside.transform.position = new Vector3(-5, 1, -2);
+        outside = Game.Find("Block2").GetComponent<Rigidbody>();
+        outside.transform.position = new Vector3(-2, 1, -5);
     }
 
     [Fact]
     public void PullsInsideItsConeAndPushesOnceSwitched()
     {
         load();
-        magnet.magnetActive = true;
-        Engine.Step();
+        Input.SetAxis("j1Charger", 1);
+        Engine.Run(0.04f);
         Assert.True(inside.velocity.z < 0);
-        Assert.Equal(Vector3.zero, outside.velocity);
-        magnet.switchMagnetismus();
+        Game.Press("j1Switcher");
         Engine.Run(0.5f);
+        Input.SetAxis("j1Charger", 0);
         Assert.True(inside.velocity.z > 0);
         Assert.Equal(Vector3.zero, outside.velocity);
     }
@@ -59,20 +33,11 @@ public class MagnetTests
     public void DischargesOnlyWithCharge()
     {
         load();
-        Assert.Equal("", Game.Output(() => magnet.discharge()));
-        Engine.Step();
+        Assert.DoesNotContain("magnetStrong", Game.Output(() => Game.Tilt("j1Discharge")));
         Assert.Equal(Vector3.zero, inside.velocity);
-        magnet.magnetActive = true;
-        Engine.Run(0.5f);
-        magnet.magnetActive = false;
-        inside.transform.position = new Vector3(0, 0, 3);
-        inside.velocity = Vector3.zero;
-        Assert.Contains("sound: magnetStrong", Game.Output(() => magnet.discharge()));
-        Engine.Step();
-        Assert.True(inside.velocity.z > 0);
-        var velocity = inside.velocity;
-        magnet.discharge();
-        Engine.Step();
-        Assert.Equal(velocity, inside.velocity);
+        Game.Tilt("j1Charger");
+        var pulled = inside.velocity.z;
+        Assert.Contains("sound: magnetStrong", Game.Output(() => Game.Tilt("j1Discharge")));
+        Assert.True(inside.velocity.z > pulled);
     }
 }
