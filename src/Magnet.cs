@@ -25,7 +25,7 @@ public class Magnet : MonoBehaviour
     private float _rangeTime;
 
     /// <summary>
-    /// Turning on starts the magnet sound and shows the rays; turning off stops and hides them.
+    /// Turning on starts the magnet sound; turning off stops it.
     /// </summary>
     public bool magnetActive
     {
@@ -45,7 +45,6 @@ public class Magnet : MonoBehaviour
             {
                 SoundManager.Instance.StopMagnetSound();
             }
-            _visual.UpdateColor(currentColor(), value);
         }
     }
 
@@ -55,7 +54,6 @@ public class Magnet : MonoBehaviour
         _visual = GetComponentInChildren<MagnetVisual>();
         _currentRange = _range;
         _visual.CreateVisual(_angle, _range, _pullColor);
-        _visual.UpdateColor(_pullColor, false);
     }
 
     private void Update()
@@ -80,6 +78,14 @@ public class Magnet : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The visual shows every ray it recycles, so colour and visibility are applied each frame.
+    /// </summary>
+    private void LateUpdate()
+    {
+        _visual.UpdateColor(currentColor(), _magnetActive);
+    }
+
     private void FixedUpdate()
     {
         if (!_magnetActive)
@@ -94,7 +100,6 @@ public class Magnet : MonoBehaviour
     public void switchMagnetismus()
     {
         _pushing = !_pushing;
-        _visual.UpdateColor(currentColor(), _magnetActive);
     }
 
     /// <summary>

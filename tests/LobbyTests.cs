@@ -14,6 +14,17 @@ public class LobbyTests
     }
 
     [Fact]
+    public void TheMenuPlaysItsThemeAndShowsTheLogoForThreeSeconds()
+    {
+        Assert.Contains("sound: titleTheme", Game.Output(load));
+        var logo = Game.Find("Logo");
+        Engine.Run(2.9f);
+        Assert.True(logo != null);
+        Engine.Run(0.2f);
+        Assert.True(logo == null);
+    }
+
+    [Fact]
     public void PlayersJoinAndLeaveTheFreeSlots()
     {
         load();
