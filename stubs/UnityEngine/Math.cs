@@ -144,7 +144,6 @@ namespace UnityEngine
         public static Color yellow => new Color(1, 0.92f, 0.016f);
         public static Color white => new Color(1, 1, 1);
         public static Color black => new Color(0, 0, 0);
-        public override string ToString() => $"RGBA({r:F2}, {g:F2}, {b:F2}, {a:F2})";
     }
 
     public static class Random
