@@ -65,6 +65,7 @@ public class MagnetVisual : MonoBehaviour
         if (_lineRenderers.Count > 0 && _lineRenderers.Peek().distanceOnLine > _width - 2)
         {
             RendererValuePair container = _lineRenderers.Dequeue();
+            Destroy(container.lineRenderer.material);
             Destroy(container.lineRenderer.gameObject);
             // Respawns at _startSkip so the ray count stays constant.
             InitLineRenderer(_startSkip);
@@ -123,9 +124,9 @@ public class MagnetVisual : MonoBehaviour
         _right.transform.localRotation = Quaternion.Euler(0, angle, 0);
 
         // Side lines get one point every 0.5 units, then a final point that adds the remainder of
-        // width over 0.5.
+        // width minus skip over 0.5.
         int amount = (int)((_width - _startSkip) / 0.5f);
-        float rest = _width % 0.5f;
+        float rest = (_width - _startSkip) % 0.5f;
         List<Vector3> vectors = new List<Vector3>();
         for (int i = 0; i <= amount; i++)
         {

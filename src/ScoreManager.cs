@@ -70,6 +70,16 @@ public class ScoreManager : MonoBehaviour
                     characterUI.GetComponent<Renderer>().materials[0].color = teams[2].member[0].clothColor;
                     characterUI.GetComponent<Renderer>().materials[2].color = teams[2].member[0].capColor;
                 }
+                if(teams[2].member.Count == 2){
+                    teamsUI[2] = Instantiate(prefabMember2, transform);
+                    teamsUI[2].transform.position = new Vector2(0, twoMemberPosition.y);
+                    GameObject character1UI = teamsUI[2].transform.Find("p1/Walker/worker-v1.3").gameObject;
+                    character1UI.GetComponent<Renderer>().materials[0].color = teams[2].member[0].clothColor;
+                    character1UI.GetComponent<Renderer>().materials[2].color = teams[2].member[0].capColor;
+                    GameObject character2UI = teamsUI[2].transform.Find("p2/Walker/worker-v1.3").gameObject;
+                    character2UI.GetComponent<Renderer>().materials[0].color = teams[2].member[1].clothColor;
+                    character2UI.GetComponent<Renderer>().materials[2].color = teams[2].member[1].capColor;
+                }
             }else if(teams.Length == 4){
                 // With four teams, teams 2 and 3 sit at -x/3 and +x/3 of oneMemberPosition. For
                 // example, x = 6 gives -2 and 2.

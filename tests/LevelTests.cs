@@ -44,6 +44,14 @@ public class LevelTests
         Object.FindObjectOfType<ScoreManager>().updateTeams();
         Engine.Step();
         Assert.Equal(2, Engine.active.Count(g => g.name.StartsWith("Panel")));
+
+        var third = new PlayerPreference { playerId = 3, capColor = Color.green, clothColor = Color.black };
+        GamePreference.teams = new() { new TeamPreference(new() { solo }), new TeamPreference(new() { first }), new TeamPreference(new() { second, third }) };
+        Game.Load("Level1");
+        two = Game.Find("Panel2").transform;
+        Assert.Equal(0, two.position.x);
+        Assert.Equal(Color.green, two.Find("p2/Walker/worker-v1.3").GetComponent<Renderer>().materials[2].color);
+        Assert.Equal("Score: 0", two.Find("Score").GetComponent<Text>().text);
     }
 
     [Fact]

@@ -22,7 +22,10 @@ namespace UnityEngine
 
         internal Object copy() => (Object)MemberwiseClone();
 
-        public static void Destroy(Object obj, float t = 0f) => Engine.destroys.Add(((GameObject)obj, Engine.time + t));
+        public static void Destroy(Object obj, float t = 0f)
+        {
+            if (obj is GameObject go) Engine.destroys.Add((go, Engine.time + t));
+        }
 
         public static GameObject Instantiate(GameObject original) => Engine.Copy(original, null);
 
