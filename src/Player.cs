@@ -128,17 +128,17 @@ public class Player : MonoBehaviour
         // others get points when this player dies.
         foreach (var display in FindObjectsOfType<ScoreDisplay>())
         {
-            bool c = false;
+            bool isOwnDisplay = false;
             foreach (var id in display.spawnIDs)
             {
                 if (id == originalSpawnID)
                 {
-                    c = true;
+                    isOwnDisplay = true;
                     break;
                 }
             }
             var text = display.GetComponent<Text>();
-            if (c)
+            if (isOwnDisplay)
             {
                 text.color = pref.capColor;
                 text.enabled = true;
@@ -310,7 +310,7 @@ public class Player : MonoBehaviour
             var angle = Vector3.Angle(targetVelocity, rigid.velocity);
             if (angle < 90)
             {
-                targetVelocity  = targetVelocity = Vector3.zero;
+                targetVelocity = Vector3.zero;
             }
         }
 
