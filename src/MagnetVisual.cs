@@ -105,11 +105,11 @@ public class MagnetVisual : MonoBehaviour
         _right.startColor = c;
         _right.endColor = c;
 
-        foreach (RendererValuePair lineRenderer in _lineRenderers)
+        foreach (RendererValuePair container in _lineRenderers)
         {
-            lineRenderer.lineRenderer.enabled = showLines;
-            lineRenderer.lineRenderer.startColor = c;
-            lineRenderer.lineRenderer.endColor = c;
+            container.lineRenderer.enabled = showLines;
+            container.lineRenderer.startColor = c;
+            container.lineRenderer.endColor = c;
         }
     }
 

@@ -45,9 +45,9 @@ public class UIMain : MonoBehaviour
             return;
         }
         bool loadSzene = true;
-        foreach (var key in playersDict.Values)
+        foreach (var player in playersDict.Values)
         {
-            if (!key.isReady)
+            if (!player.isReady)
             {
                 loadSzene = false;
             }
